@@ -164,7 +164,7 @@ public class free_chose_color : MonoBehaviour
             }
             else if (player_data.df_bot == 5)
             {
-                if ((player_data.match) != (player_data.win1) && (player_data.match) != (player_data.win2) && (player_data.match) != (player_data.win4) && (player_data.match) != (player_data.win5))
+                if ((player_data.match) != (player_data.win1) && (player_data.match) != (player_data.win2) && (player_data.match) != (player_data.win3) && (player_data.match) != (player_data.win4) && (player_data.match) != (player_data.win5))
                 {
                     s_bot_status = true;
                     player_status.type[player_status.position_of_sbot - 1] = "sbot";
@@ -307,26 +307,26 @@ public class free_chose_color : MonoBehaviour
                             while (win_number == win_number1)
                             {
                                 win_number1 = Random.Range(1, 11);
-                                player_data.win2 = win_number1;
                             }
+                            player_data.win2 = win_number1;
                             int win_number2 = Random.Range(1, 11);
                             while ((win_number == win_number2) || (win_number2 == win_number1))
                             {
                                 win_number2 = Random.Range(1, 11);
-                                player_data.win3 = win_number2;
                             }
+                            player_data.win3 = win_number2;
                             int win_number3 = Random.Range(1, 11);
                             while ((win_number == win_number3) || (win_number3 == win_number1) || (win_number3 == win_number2))
                             {
                                 win_number3 = Random.Range(1, 11);
-                                player_data.win4 = win_number3;
                             }
+                            player_data.win4 = win_number3;
                             int win_number4 = Random.Range(1, 11);
                             while ((win_number == win_number4) || (win_number4 == win_number1) || (win_number4 == win_number2) || (win_number4 == win_number3))
                             {
                                 win_number4 = Random.Range(1, 11);
-                                player_data.win5 = win_number4;
                             }
+                            player_data.win5 = win_number4;
 
                             player_data.match = 10;
                             PlayerPrefs.SetString("win1", win_number.ToString());
@@ -481,26 +481,26 @@ public class free_chose_color : MonoBehaviour
             while (win_number == win_number1)
             {
                 win_number1 = Random.Range(1, 11);
-                player_data.win2 = win_number1;
             }
+            player_data.win2 = win_number1;
             int win_number2 = Random.Range(1, 11);
             while ((win_number == win_number2) || (win_number2 == win_number1))
             {
                 win_number2 = Random.Range(1, 11);
-                player_data.win3 = win_number2;
             }
+            player_data.win3 = win_number2;
             int win_number3 = Random.Range(1, 11);
             while ((win_number == win_number3) || (win_number3 == win_number1) || (win_number3 == win_number2))
             {
                 win_number3 = Random.Range(1, 11);
-                player_data.win4 = win_number3;
             }
+            player_data.win4 = win_number3;
             int win_number4 = Random.Range(1, 11);
             while ((win_number == win_number4) || (win_number4 == win_number1) || (win_number4 == win_number2) || (win_number4 == win_number3))
             {
                 win_number4 = Random.Range(1, 11);
-                player_data.win5 = win_number4;
             }
+            player_data.win5 = win_number4;
 
             player_data.match = 10;
             PlayerPrefs.SetString("win1", win_number.ToString());
