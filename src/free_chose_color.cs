@@ -263,7 +263,7 @@ public class free_chose_color : MonoBehaviour
             form.AddField("password", PlayerPrefs.GetString("password"));
 
             
-            UnityWebRequest www = UnityWebRequest.Post(url, form);
+            using UnityWebRequest www = UnityWebRequest.Post(url, form);
 
             yield return www.SendWebRequest();
 
@@ -373,7 +373,7 @@ public class free_chose_color : MonoBehaviour
             form.AddField("match", match);
             form.AddField("match_no", tournament_details.match_no.ToString());
 
-            UnityWebRequest www_1 = UnityWebRequest.Post(url2, form);
+            using UnityWebRequest www_1 = UnityWebRequest.Post(url2, form);
 
             yield return www_1.SendWebRequest();
 
@@ -418,7 +418,7 @@ public class free_chose_color : MonoBehaviour
             form.AddField("password", PlayerPrefs.GetString("password"));
 
 
-            UnityWebRequest www = UnityWebRequest.Post(url, form);
+            using UnityWebRequest www = UnityWebRequest.Post(url, form);
 
             yield return www.SendWebRequest();
 

@@ -41,7 +41,7 @@ public class gs_four : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("user_id", player_data.player_id);
 
-        UnityWebRequest www = UnityWebRequest.Post(url, form);
+        using UnityWebRequest www = UnityWebRequest.Post(url, form);
 
         yield return www.SendWebRequest();
 

@@ -231,10 +231,13 @@ public class job_tests
     [Fact]
     public void paid_play_for_two_meets_a_waiting_player_or_a_bot()
     {
+        player_data.match = 1;
         choose("vsmp", 2);
         host.press("play");
         Assert.Equal("new game play", host.scene);
-        Assert.Equal("4", PlayerPrefs.GetString("match"));
+        Assert.Equal("10", PlayerPrefs.GetString("match"));
+        int[] wins = { player_data.win1, player_data.win2, player_data.win3, player_data.win4, player_data.win5 };
+        Assert.Equal(wins.Select(w => w.ToString()), new[] { "win1", "win2", "win3", "win4", "win5" }.Select(PlayerPrefs.GetString));
         Assert.Empty(PhotonNetwork.rooms);
         host.set("photon.room=rival");
         choose("vsmp", 2);

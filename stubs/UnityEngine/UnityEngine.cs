@@ -389,11 +389,12 @@ namespace UnityEngine.Networking
         public string text;
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         string url;
         WWWForm form;
+        HttpResponseMessage response;
         public bool isNetworkError;
         public bool isHttpError;
         public DownloadHandler downloadHandler = new DownloadHandler();
@@ -408,7 +409,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                HttpResponseMessage response = client.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result;
+                response = client.PostAsync(url, new FormUrlEncodedContent(form.fields)).Result;
                 isHttpError = (int)response.StatusCode >= 400;
                 downloadHandler.text = response.Content.ReadAsStringAsync().Result;
             }
@@ -417,6 +418,11 @@ namespace UnityEngine.Networking
                 isNetworkError = true;
             }
             return null;
+        }
+
+        public void Dispose()
+        {
+            response?.Dispose();
         }
     }
 }
