@@ -140,7 +140,7 @@ public class free_chose_color : MonoBehaviour
             }
             else if (player_data.df_bot == 1)
             {
-                if ((player_data.match) != (player_data.win1))
+                if (player_data.match != player_data.win1)
                 {
                     s_bot_status = true;
                     player_status.type[player_status.position_of_sbot - 1] = "sbot";
@@ -152,7 +152,7 @@ public class free_chose_color : MonoBehaviour
             }
             else if (player_data.df_bot == 3)
             {
-                if ((player_data.match) != (player_data.win1) && (player_data.match) != (player_data.win2) && (player_data.match) != (player_data.win3))
+                if (player_data.match != player_data.win1 && player_data.match != player_data.win2 && player_data.match != player_data.win3)
                 {
                     s_bot_status = true;
                     player_status.type[player_status.position_of_sbot - 1] = "sbot";
@@ -164,7 +164,7 @@ public class free_chose_color : MonoBehaviour
             }
             else if (player_data.df_bot == 5)
             {
-                if ((player_data.match) != (player_data.win1) && (player_data.match) != (player_data.win2) && (player_data.match) != (player_data.win3) && (player_data.match) != (player_data.win4) && (player_data.match) != (player_data.win5))
+                if (player_data.match != player_data.win1 && player_data.match != player_data.win2 && player_data.match != player_data.win3 && player_data.match != player_data.win4 && player_data.match != player_data.win5)
                 {
                     s_bot_status = true;
                     player_status.type[player_status.position_of_sbot - 1] = "sbot";
@@ -174,7 +174,7 @@ public class free_chose_color : MonoBehaviour
                     s_bot_status = false;
                 }
             }
-            else if ((player_data.match) != (player_data.win1))
+            else if (player_data.match != player_data.win1)
             {
                 s_bot_status = true;
                 player_status.type[player_status.position_of_sbot - 1] = "sbot";
@@ -299,7 +299,7 @@ public class free_chose_color : MonoBehaviour
                     else
                     {
                         player_data.match -= 1;
-                        if ((player_data.match) == 0)
+                        if (player_data.match == 0)
                         {
                             int win_number = Random.Range(1, 11);
                             player_data.win1 = win_number;
@@ -473,7 +473,7 @@ public class free_chose_color : MonoBehaviour
     IEnumerator bot_c_ass()
     {
         player_data.match -= 1;
-        if ((player_data.match) == 0)
+        if (player_data.match == 0)
         {
             int win_number = Random.Range(1, 11);
             player_data.win1 = win_number;
