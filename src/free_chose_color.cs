@@ -14,7 +14,7 @@ public class free_chose_color : MonoBehaviour
     public GameObject s_yellow;
     public GameObject s_green;
     public GameObject s_blue;
-    string[] name_list1;
+    string[] bot_names;
     public GameObject loading;
     public GameObject assign;
     public GameObject pop;
@@ -45,10 +45,10 @@ public class free_chose_color : MonoBehaviour
         pop.SetActive(false);
         loading.SetActive(false);
         vs.SetActive(false);
-        name_list1 = new string[3];
-        name_list1[0] = name_list.nam_listt[Random.Range(0, 101)];
-        name_list1[1] = name_list.nam_listt[Random.Range(0, 101)];
-        name_list1[2] = name_list.nam_listt[Random.Range(0, 101)];
+        bot_names = new string[3];
+        bot_names[0] = name_list.names[Random.Range(0, name_list.names.Length)];
+        bot_names[1] = name_list.names[Random.Range(0, name_list.names.Length)];
+        bot_names[2] = name_list.names[Random.Range(0, name_list.names.Length)];
         Debug.Log(player_status.num_of_player);
         if (player_status.game_play_type != "tournament")
         {
@@ -80,9 +80,9 @@ public class free_chose_color : MonoBehaviour
         player_status.type[1] = "bot";
         player_status.type[2] = "bot";
         player_status.type[3] = "human";
-        player_status.name1[0] = name_list1[0];
-        player_status.name1[1] = name_list1[1];
-        player_status.name1[2] = name_list1[2];
+        player_status.name1[0] = bot_names[0];
+        player_status.name1[1] = bot_names[1];
+        player_status.name1[2] = bot_names[2];
         player_status.name1[3] = "YOU";
         s_blue.SetActive(true);
         s_green.SetActive(false);

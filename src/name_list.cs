@@ -1,7 +1,7 @@
 public class name_list
 {
     // The names that the bots play under.
-    public static string[] nam_listt =
+    public static string[] names =
     {
         "Aarav", "Aditi", "Akash", "Alisha", "Aman", "Amit", "Ananya", "Anil", "Anjali", "Ankit",
         "Arjun", "Asha", "Ayesha", "Bharat", "Chetan", "Deepa", "Deepak", "Dev", "Divya", "Farhan",

@@ -123,7 +123,7 @@ public class job_tests
         choose("vspc", 4);
         Assert.Equal(new[] { "bot", "bot", "bot", "human" }, player_status.type);
         Assert.Equal("YOU", player_status.name1[3]);
-        Assert.All(player_status.name1.Take(3), name => Assert.Contains(name, name_list.nam_listt));
+        Assert.All(player_status.name1.Take(3), name => Assert.Contains(name, name_list.names));
         Assert.True(host.find("player_4").activeSelf && !host.find("player_2").activeSelf);
         string[] markers = { "s_red", "s_green", "s_yellow", "s_blue" };
         string[] buttons = { "red", "green", "yellow", "blue" };
