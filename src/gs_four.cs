@@ -54,8 +54,8 @@ public class gs_four : MonoBehaviour
         else
         {
             ret = www.downloadHandler.text;
-            string[] get = ret.Split('*');
-            if (get[1].Equals("0"))
+            string[] games = ret.Split('*');
+            if (games[1].Equals("0"))
             {
                 loading.SetActive(false);
                 pop.SetActive(true);
@@ -64,45 +64,45 @@ public class gs_four : MonoBehaviour
             else
             {
                 loading.SetActive(false);
-                Debug.Log(get.Length);
-                if (get.Length > 2)
+                Debug.Log(games.Length);
+                if (games.Length > 2)
                 {
-                    for (int i = 2; i <= get.Length - 1; i++)
+                    for (int i = 2; i <= games.Length - 1; i++)
                     {
                         mRect.sizeDelta = new Vector2(mRect.sizeDelta.x, mRect.sizeDelta.y + 300f);
                         GameObject newButton = Instantiate(prefabButton);
                         newButton.transform.SetParent(mRect, true);
                         newButton.transform.localScale = new Vector3(1f, 1f, 1f);
-                        string[] get1 = get[i].Split('|');
+                        string[] game = games[i].Split('|');
                         GameObject date_time = newButton.transform.GetChild(3).gameObject;
                         GameObject prize = newButton.transform.GetChild(1).gameObject;
                         GameObject win_lose = newButton.transform.GetChild(2).gameObject;
-                        date_time.GetComponent<Text>().text = get1[1];
-                        prize.GetComponent<Text>().text = get1[2];
-                        if (get1[0].Equals("0"))
+                        date_time.GetComponent<Text>().text = game[1];
+                        prize.GetComponent<Text>().text = game[2];
+                        if (game[0].Equals("0"))
                         {
                             win_lose.GetComponent<Text>().text = "Loose";
                         }
-                        if (get1[0].Equals("1"))
+                        if (game[0].Equals("1"))
                         {
                             win_lose.GetComponent<Text>().text = "Win";
                         }
 
                     }
                 }
-                if (get.Length >= 2)
+                if (games.Length >= 2)
                 {
-                    string[] get1 = get[1].Split('|');
+                    string[] game = games[1].Split('|');
                     GameObject date_time = prefabButton.transform.GetChild(3).gameObject;
                     GameObject prize = prefabButton.transform.GetChild(1).gameObject;
                     GameObject win_lose = prefabButton.transform.GetChild(2).gameObject;
-                    date_time.GetComponent<Text>().text = get1[1];
-                    prize.GetComponent<Text>().text = get1[2];
-                    if (get1[0].Equals("0"))
+                    date_time.GetComponent<Text>().text = game[1];
+                    prize.GetComponent<Text>().text = game[2];
+                    if (game[0].Equals("0"))
                     {
                         win_lose.GetComponent<Text>().text = "Loose";
                     }
-                    if (get1[0].Equals("1"))
+                    if (game[0].Equals("1"))
                     {
                         win_lose.GetComponent<Text>().text = "Win";
                     }
